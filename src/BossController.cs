@@ -76,7 +76,7 @@ public class BossController : MonoBehaviour {
 				}
 				Vector2 ToBe = Vector2.zero;
 				if (NextTransition < Time.realtimeSinceStartup+0.25f) {
-					if (ThisAnim.name != "landing") {
+					if (ThisAnim.AnimationName != "landing") {
 						poop = true;
 
 						if (SFXController.Instance.SoundPlayer.clip!=SFXController.Instance.Land){
@@ -89,7 +89,7 @@ public class BossController : MonoBehaviour {
 
 						Smoke.enabled = true;
 				} else {
-					if (ThisAnim.name != "jumping") {
+					if (ThisAnim.AnimationName != "jumping") {
 
 						SFXController.Instance.PlaySound("Jump");
 

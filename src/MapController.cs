@@ -42,7 +42,7 @@ public class MapController : MonoBehaviour {
 		xmlDoc.Load (Application.dataPath + "//StreamingAssets//" + "MapFinal.tmx");
 
 		int X = 0;
-		int Y = 45;
+		int Y = 44;
 		int Z = 0;
 		foreach(XmlNode Lux in xmlDoc.DocumentElement.ChildNodes)
 		{
@@ -71,7 +71,7 @@ public class MapController : MonoBehaviour {
 				}
 					}
 						Z += 1;
-				Y = 45;
+				Y = 44;
 				X = 0;
 			}
 			

@@ -13,12 +13,12 @@ public class Menu : MonoBehaviour {
 			Application.LoadLevel(1);
 		}
 		if (Input.GetButton ("Fire1")) {
-			SFXController.Instance.PlaySound("Victory");
+			SFXController.Instance.PlaySound("Win");
 			test = Time.realtimeSinceStartup+ 1;
 		}
 
 		if (Input.GetKey (KeyCode.Space)) {
-			SFXController.Instance.PlaySound("Victory");
+			SFXController.Instance.PlaySound("Win");
 			test = Time.realtimeSinceStartup+ 1;
 		}
 	}

@@ -22,8 +22,7 @@ public class PickupController : MonoBehaviour
     void Start()
     {
        
-        // Fifteen hearts are created once, here. They are never re-aimed at the heart instances
-        // when the pickups move later.
+        // Fifteen hearts are created once, here. Update aims them again when the pickups move.
         for (int i = 0; i < 15; i++)
         {
             GameObject temp = Instantiate(Heart);
@@ -97,7 +96,8 @@ public class PickupController : MonoBehaviour
                     break;
             }
 
-            Heart.GetComponent<HeartController>().Target = Item1.transform.position;
+            foreach (GameObject obj in Hearts)
+                obj.GetComponent<HeartController>().Target = Item1.transform.position;
 
         }
     }
