@@ -47,6 +47,7 @@ public class ItemController : MonoBehaviour {
 	public void set(){
 		GetComponent<CircleCollider2D>().enabled = true;
 		Taken = false;
+		TillDead = 12341234;
 		ThisAnim.AnimationName = "spawn";
 		TillLive = Time.realtimeSinceStartup + 0.5f;
 		ItemType = Random.Range (1, 8);
