@@ -32,6 +32,7 @@ public static class Scenes {
 		var players = new GameObject[4];
 		for (int n = 1; n <= 4; n++) {
 			players[n - 1] = Animated("Player" + n, "Player", typeof(PlayerController), typeof(Rigidbody2D), typeof(CircleCollider2D));
+			players[n - 1].transform.position = new Vector3(3 * n - 7.5f, 0, 0);
 			var stick = new GameObject("Stick" + n, typeof(StickController), typeof(BoxCollider2D), typeof(Rigidbody2D)).GetComponent<StickController>();
 			stick.Player = n;
 			stick.PlayerStick = players[n - 1].transform;
