@@ -75,8 +75,7 @@ namespace UnityEngine {
 
 	public class ParticleSystem : Component {
 		public bool enableEmission = true;
-		public bool isPlaying = true;
-		public void Stop() { isPlaying = false; }
+		public void Stop() { }
 	}
 
 	public class Animator : Component {

@@ -52,6 +52,7 @@ namespace UnityEngine {
 				b.Call("Update", null);
 			}
 			foreach (GameObject g in doomed) {
+				// Out of the scene, as a prefab is, and off its parent.
 				Prefab(g).transform.parent = null;
 			}
 			doomed.Clear();
