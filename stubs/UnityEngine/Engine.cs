@@ -35,12 +35,13 @@ namespace UnityEngine {
 			clock += Step;
 			Time.realtimeSinceStartup = (float)clock;
 			GameObject[] objects = Scene.ToArray();
-			foreach (MonoBehaviour b in Behaviours(objects).Where(b => !b.started && b.enabled)) {
+			MonoBehaviour[] behaviours = objects.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray();
+			foreach (MonoBehaviour b in behaviours.Where(b => !b.started && b.enabled)) {
 				b.started = true;
 				b.Call("Start", null);
 			}
 			if (Time.timeScale > 0) {
-				foreach (MonoBehaviour b in Behaviours(objects).Where(b => b.started && b.enabled)) {
+				foreach (MonoBehaviour b in behaviours.Where(b => b.started && b.enabled)) {
 					b.Call("FixedUpdate", null);
 				}
 				foreach (Rigidbody2D body in objects.Select(g => g.GetComponent<Rigidbody2D>()).Where(body => body != null)) {
@@ -48,7 +49,7 @@ namespace UnityEngine {
 					body.transform.position = new Vector3(at.x + body.velocity.x * Step, at.y + body.velocity.y * Step, at.z);
 				}
 			}
-			foreach (MonoBehaviour b in Behaviours(objects).Where(b => b.started && b.enabled)) {
+			foreach (MonoBehaviour b in behaviours.Where(b => b.started && b.enabled)) {
 				b.Call("Update", null);
 			}
 			foreach (GameObject g in doomed) {
@@ -59,10 +60,6 @@ namespace UnityEngine {
 			if (nextLevel != null) {
 				Load(nextLevel.Value);
 			}
-		}
-
-		static IEnumerable<MonoBehaviour> Behaviours(GameObject[] objects) {
-			return objects.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray();
 		}
 
 		// A collision between two objects in the scene whose colliders are on: each gets OnCollisionEnter2D.
