@@ -208,7 +208,7 @@ public class PlayerController : MonoBehaviour
         if (coll.gameObject.tag == "Spike")
         {
 
-            if(ThisAnim.name != "landing")
+            if(ThisAnim.AnimationName != "landing")
                 SFXController.Instance.PlaySound("Death");
 
 

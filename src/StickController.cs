@@ -222,7 +222,7 @@ public class StickController : MonoBehaviour
                 rotateModifer += 0.155f;
                 if (Faster)
                 {
-                    rotateModifer += 0.045f;
+                    rotateModifer += 0.055f;
                 }
             }
 
