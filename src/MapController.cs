@@ -17,7 +17,7 @@ public class MapController : MonoBehaviour {
 	public Sprite[] GroundSprites = new Sprite[20];
 	public GameObject GroundTile;
 
-	private float Times;
+	private float CountdownEnd;
 
 	private int bossSpots;
 
@@ -27,9 +27,9 @@ public class MapController : MonoBehaviour {
 	void Start () {
 
 		// Auto detect controllers
-		int Lol = 0;
+		int Controllers = 0;
 		foreach (string name in Input.GetJoystickNames()){
-			Lol++;
+			Controllers++;
 
 
 
@@ -44,20 +44,20 @@ public class MapController : MonoBehaviour {
 		int X = 0;
 		int Y = 44;
 		int Z = 0;
-		foreach(XmlNode Lux in xmlDoc.DocumentElement.ChildNodes)
+		foreach(XmlNode Layer in xmlDoc.DocumentElement.ChildNodes)
 		{
 
-			if (Lux.Name.ToString() == "layer") {
-					Debug.Log(Lux.Attributes["name"].Value.ToString());
-						foreach(XmlNode Lix in Lux.ChildNodes)
+			if (Layer.Name == "layer") {
+					Debug.Log(Layer.Attributes["name"].Value);
+						foreach(XmlNode Data in Layer.ChildNodes)
 					    {
 				
-						foreach(XmlNode Liz in Lix.ChildNodes)
+						foreach(XmlNode Tile in Data.ChildNodes)
 						{
-						if (int.Parse(Liz.Attributes["gid"].Value.ToString()) == 0) {
+						if (int.Parse(Tile.Attributes["gid"].Value) == 0) {
 							Map [X, Y, Z] = 1;
 						} else {
-							Map [X, Y, Z] = int.Parse (Liz.Attributes ["gid"].Value.ToString()) - 16;
+							Map [X, Y, Z] = int.Parse (Tile.Attributes ["gid"].Value) - 16;
 						}
 
 
@@ -86,64 +86,64 @@ public class MapController : MonoBehaviour {
 								case 1:
 					//safe
 
-										GameObject Collidwiggle = Instantiate (GroundTile);
-										Collidwiggle.transform.localPosition = new Vector2 (-19.56f + (i * 0.48f), -11.22f + (j * 0.48f));
-										Collidwiggle.transform.parent = transform;
-					Collidwiggle.GetComponent<BoxCollider2D>().enabled = false;
-					Collidwiggle.GetComponentInChildren<SpriteRenderer>().sprite = GroundSprites [0];
-					Collidwiggle.GetComponentInChildren<SpriteRenderer>().sortingOrder = 0;
+										GameObject SafeTile = Instantiate (GroundTile);
+										SafeTile.transform.localPosition = new Vector2 (-19.56f + (i * 0.48f), -11.22f + (j * 0.48f));
+										SafeTile.transform.parent = transform;
+					SafeTile.GetComponent<BoxCollider2D>().enabled = false;
+					SafeTile.GetComponentInChildren<SpriteRenderer>().sprite = GroundSprites [0];
+					SafeTile.GetComponentInChildren<SpriteRenderer>().sortingOrder = 0;
 										break;
 								case 2:
 					//safe and not collidebile
 
-										GameObject Collidwiggles = Instantiate (GroundTile);
-										Collidwiggles.transform.localPosition = new Vector2 (-19.56f + (i * 0.48f), -11.22f + (j * 0.48f));
-										Collidwiggles.transform.parent = transform;
-					Collidwiggles.GetComponent<BoxCollider2D>().enabled = false;
-					Collidwiggles.GetComponentInChildren<SpriteRenderer>().sprite = GroundSprites [1];
-					Collidwiggles.GetComponentInChildren<SpriteRenderer>().sortingOrder = 0;
+										GameObject SafeOpenTile = Instantiate (GroundTile);
+										SafeOpenTile.transform.localPosition = new Vector2 (-19.56f + (i * 0.48f), -11.22f + (j * 0.48f));
+										SafeOpenTile.transform.parent = transform;
+					SafeOpenTile.GetComponent<BoxCollider2D>().enabled = false;
+					SafeOpenTile.GetComponentInChildren<SpriteRenderer>().sprite = GroundSprites [1];
+					SafeOpenTile.GetComponentInChildren<SpriteRenderer>().sortingOrder = 0;
 										break;
 								case 3:
 					//MIXED safe
 				
-										GameObject NoForce = Instantiate (GroundTile);
-										NoForce.transform.localPosition = new Vector2 (-19.56f + (i * 0.48f), -11.22f + (j * 0.48f));
-										NoForce.transform.parent = transform;
+										GameObject MixedTile = Instantiate (GroundTile);
+										MixedTile.transform.localPosition = new Vector2 (-19.56f + (i * 0.48f), -11.22f + (j * 0.48f));
+										MixedTile.transform.parent = transform;
 
-					NoForce.GetComponentInChildren<SpriteRenderer>().sprite = GroundSprites [2];
-					NoForce.GetComponentInChildren<SpriteRenderer>().sortingOrder = 1;
-					NoForce.layer = 13;
+					MixedTile.GetComponentInChildren<SpriteRenderer>().sprite = GroundSprites [2];
+					MixedTile.GetComponentInChildren<SpriteRenderer>().sortingOrder = 1;
+					MixedTile.layer = 13;
 										break;
 								case 4:
 										break;
 								case 5:
 					//Swing
 					
-										GameObject force = Instantiate (GroundTile);
-										force.transform.localPosition = new Vector2 (-19.56f + (i * 0.48f), -11.22f + (j * 0.48f));
-										force.transform.parent = transform;
+										GameObject SwingTile = Instantiate (GroundTile);
+										SwingTile.transform.localPosition = new Vector2 (-19.56f + (i * 0.48f), -11.22f + (j * 0.48f));
+										SwingTile.transform.parent = transform;
 
-					force.GetComponentInChildren<SpriteRenderer>().sprite = GroundSprites [4];
-					force.GetComponentInChildren<SpriteRenderer>().sortingOrder = 1;
-					force.layer = 4;
-					force.tag = "Swing";
+					SwingTile.GetComponentInChildren<SpriteRenderer>().sprite = GroundSprites [4];
+					SwingTile.GetComponentInChildren<SpriteRenderer>().sortingOrder = 1;
+					SwingTile.layer = 4;
+					SwingTile.tag = "Swing";
 					break;
 				case 6:
 					//Lava
 
-					GameObject other = Instantiate (GroundTile);
-					other.transform.localPosition = new Vector2 (-19.56f + (i * 0.48f), -11.22f + (j * 0.48f));
-					other.transform.parent = transform;
-					other.GetComponentInChildren<SpriteRenderer>().sprite = GroundSprites [5];
-					other.GetComponentInChildren<SpriteRenderer>().sortingOrder = 1;
-					other.layer = 8;
-					other.name = "lava";
-					other.tag = "Spike";
+					GameObject LavaTile = Instantiate (GroundTile);
+					LavaTile.transform.localPosition = new Vector2 (-19.56f + (i * 0.48f), -11.22f + (j * 0.48f));
+					LavaTile.transform.parent = transform;
+					LavaTile.GetComponentInChildren<SpriteRenderer>().sprite = GroundSprites [5];
+					LavaTile.GetComponentInChildren<SpriteRenderer>().sortingOrder = 1;
+					LavaTile.layer = 8;
+					LavaTile.name = "lava";
+					LavaTile.tag = "Spike";
 
 					break;
 				case 9:
 					//Players
-					if(playerSpawns < Lol){
+					if(playerSpawns < Controllers){
 				switch(playerSpawns){
 				case 0:				
 					Player1.GetComponent<PlayerController>().SpawnLocation = new Vector2 (-19.56f + (i * 0.48f), -11.22f + (j * 0.48f));
@@ -188,18 +188,18 @@ public class MapController : MonoBehaviour {
 				case 11:
 					//Bomber
 
-					GameObject Bombz = Instantiate (Bomber);
-					Bombz.transform.localPosition = new Vector2 (-19.56f + (i * 0.48f), -11.22f + (j * 0.48f));
-					Bombz.GetComponent<EnemyBumpController>().SpawnLoc = new Vector2 (-19.56f + (i * 0.48f), -11.22f + (j * 0.48f));
-					Bombz.GetComponent<SpringJoint2D> ().connectedAnchor = new Vector2 (-19.56f + (i * 0.48f), -11.22f + (j * 0.48f));
+					GameObject NewBomber = Instantiate (Bomber);
+					NewBomber.transform.localPosition = new Vector2 (-19.56f + (i * 0.48f), -11.22f + (j * 0.48f));
+					NewBomber.GetComponent<EnemyBumpController>().SpawnLoc = new Vector2 (-19.56f + (i * 0.48f), -11.22f + (j * 0.48f));
+					NewBomber.GetComponent<SpringJoint2D> ().connectedAnchor = new Vector2 (-19.56f + (i * 0.48f), -11.22f + (j * 0.48f));
 					break;
 				case 12:
 					//Gumbo
 
-					GameObject Gumboz = Instantiate (Gumbo);
-					Gumboz.transform.localPosition = new Vector2 (-19.56f + (i * 0.48f), -11.22f + (j * 0.48f));
-					Gumboz.GetComponent<EnemyBumpController>().SpawnLoc = new Vector2 (-19.56f + (i * 0.48f), -11.22f + (j * 0.48f));
-					Gumboz.GetComponent<SpringJoint2D> ().connectedAnchor = new Vector2 (-19.56f + (i * 0.48f), -11.22f + (j * 0.48f));
+					GameObject NewGumbo = Instantiate (Gumbo);
+					NewGumbo.transform.localPosition = new Vector2 (-19.56f + (i * 0.48f), -11.22f + (j * 0.48f));
+					NewGumbo.GetComponent<EnemyBumpController>().SpawnLoc = new Vector2 (-19.56f + (i * 0.48f), -11.22f + (j * 0.48f));
+					NewGumbo.GetComponent<SpringJoint2D> ().connectedAnchor = new Vector2 (-19.56f + (i * 0.48f), -11.22f + (j * 0.48f));
 
 					break;
 								}
@@ -207,30 +207,30 @@ public class MapController : MonoBehaviour {
 				}
 		}
 
-		if (Lol < 4) {
+		if (Controllers < 4) {
 			Player4.GetComponent<PlayerController>().enabled = false;
 						Player4.transform.position = new Vector2 (1000, 0);
 				}
-		if (Lol < 3) {
+		if (Controllers < 3) {
 			Player3.GetComponent<PlayerController>().enabled = false;
 			Player3.transform.position = new Vector2 (1000, 0);
 		}
 		
-		if (Lol < 2) {
+		if (Controllers < 2) {
 			Player2.GetComponent<PlayerController>().enabled = false;
 			Player2.transform.position = new Vector2 (1000, 0);
 		}
 
-		Times = Time.realtimeSinceStartup + 3;
+		CountdownEnd = Time.realtimeSinceStartup + 3;
 		Time.timeScale = 0;
 	}
 	
 	// Update is called once per frame
 	void Update () {
 
-		if (Times < Time.realtimeSinceStartup) {
+		if (CountdownEnd < Time.realtimeSinceStartup) {
 			Time.timeScale = 1;
-			Times = 213421343.0f;				
+			CountdownEnd = 213421343.0f;				
 		}
 	}
 
