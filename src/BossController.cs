@@ -37,7 +37,7 @@ public class BossController : MonoBehaviour {
 
 	private float Spawner;
 
-	private bool poop;
+	private bool JustLanded;
 
 	public static BossController Instance;
 
@@ -77,7 +77,7 @@ public class BossController : MonoBehaviour {
 				Vector2 ToBe = Vector2.zero;
 				if (NextTransition < Time.realtimeSinceStartup+0.25f) {
 					if (ThisAnim.AnimationName != "landing") {
-						poop = true;
+						JustLanded = true;
 
 						if (SFXController.Instance.SoundPlayer.clip!=SFXController.Instance.Land){
 						SFXController.Instance.SoundPlayer.Stop();
@@ -157,10 +157,10 @@ public class BossController : MonoBehaviour {
 				}
 			} else {
 				if (NextTransition > Time.realtimeSinceStartup+1.5f) {
-					if (poop){
+					if (JustLanded){
 						Spawner = Time.realtimeSinceStartup+3;
 						ThisAnim.AnimationName = "enemySpawn"; 
-						poop = false;
+						JustLanded = false;
 					}else if(Spawner == 12341234){
 					if (hit == 12341234) {
 						SmokeAnim.SetBool ("land", false);
@@ -179,15 +179,15 @@ public class BossController : MonoBehaviour {
 
 				if (Spawner < Time.realtimeSinceStartup + 0.25f&&!Summoned) {
 					Summoned = true;
-					GameObject Yayz = Instantiate (Bombo);
-					Yayz.GetComponent<EnemyBumpController>().Summoned = true;
+					GameObject NewBomber = Instantiate (Bombo);
+					NewBomber.GetComponent<EnemyBumpController>().Summoned = true;
 					if (transform.localScale.x == 1) {
-						Yayz.transform.localPosition = new Vector2 (transform.position.x + 1.25f, transform.position.y + 0.25f);
+						NewBomber.transform.localPosition = new Vector2 (transform.position.x + 1.25f, transform.position.y + 0.25f);
 					} else {
-						Yayz.transform.localPosition = new Vector2 (transform.position.x - 1.25f, transform.position.y + 0.25f);
+						NewBomber.transform.localPosition = new Vector2 (transform.position.x - 1.25f, transform.position.y + 0.25f);
 					}
-					Yayz.GetComponent<EnemyBumpController>().SpawnLoc = transform.position;
-					Yayz.GetComponent<SpringJoint2D> ().connectedAnchor = transform.position;
+					NewBomber.GetComponent<EnemyBumpController>().SpawnLoc = transform.position;
+					NewBomber.GetComponent<SpringJoint2D> ().connectedAnchor = transform.position;
 				}
 				if (Spawner < Time.realtimeSinceStartup) {
 					Debug.Log ("POOPDONE");
