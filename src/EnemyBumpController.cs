@@ -75,8 +75,8 @@ public class EnemyBumpController : MonoBehaviour {
 				}
 				if (IsTicking < Time.realtimeSinceStartup) {
 					Debug.Log ("BOOM");
-					GameObject Newbie = Instantiate (Explosion);
-					Newbie.transform.position = transform.position;
+					GameObject NewExplosion = Instantiate (Explosion);
+					NewExplosion.transform.position = transform.position;
 					SFXController.Instance.PlaySound("EnemyBomb");
 					if (Summoned) {
 						Destroy (gameObject);
@@ -104,7 +104,6 @@ public class EnemyBumpController : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D other){
 		if (other.tag.Contains("Player")) {
 			Target = other.transform;
-			Aggro = true;
 			Aggro = true;
 					if (ThisSpring != null) {
 						ThisSpring.enabled = false;
