@@ -31,34 +31,34 @@ public class CameraController : MonoBehaviour {
 		float Newx = 0;
 		float Newy = 0;
 
-		int Intz = 0;
+		int Visible = 0;
 //		Check all the players if they are close enough to the camera to actually be visible before adding them to the stats 
 		if (Player.transform.position.x < 500) {
-			Intz++;
+			Visible++;
 			Newx += Player.transform.position.x;
 			Newy += Player.transform.position.y;
 		}
 
 		if (Player2.transform.position.x < 500) {
-			Intz++;
+			Visible++;
 			Newx += Player2.transform.position.x;
 			Newy += Player2.transform.position.y;
 		}
 
 		if (Player3.transform.position.x < 500) {
-			Intz++;
+			Visible++;
 			Newx += Player3.transform.position.x;
 			Newy += Player3.transform.position.y;
 		}
 
 		if (Player4.transform.position.x < 500) {
-			Intz++;
+			Visible++;
 			Newx += Player4.transform.position.x;
 			Newy += Player4.transform.position.y;
 		}
 
-		Newx /= Intz;
-		Newy /= Intz;
+		Newx /= Visible;
+		Newy /= Visible;
 
 		if (BossStat.Hitpoints < 100) {
 //			If boss hitpoints is low, camera follows boss
@@ -79,13 +79,13 @@ public class CameraController : MonoBehaviour {
 	}
 
 	public void Shake(){
-		float Gonna = Random.Range (0, 2);
-		if (Gonna == 0) {
-			Gonna = -0.1f;
+		float Offset = Random.Range (0, 2);
+		if (Offset == 0) {
+			Offset = -0.1f;
 		} else {
-			Gonna = 0.1f;
+			Offset = 0.1f;
 		}
-		transform.position = new Vector3 (transform.position.x, transform.position.y + Gonna, -10);
+		transform.position = new Vector3 (transform.position.x, transform.position.y + Offset, -10);
 	}
 
 }
