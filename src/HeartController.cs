@@ -16,10 +16,10 @@ public class HeartController : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		transform.position = new Vector2 (Mathf.Lerp (transform.position.x, Target.x, 0.001f+mod), Mathf.Lerp (transform.position.y, Target.y, 0.001f+mod));
-		float SHIN = Vector2.Distance (transform.position, Target);
-		if (SHIN < 20) {
-						SR.color = new Color (1, 1, 1, (SHIN / 20));
-						if (SHIN < 3) {
+		float Distance = Vector2.Distance (transform.position, Target);
+		if (Distance < 20) {
+						SR.color = new Color (1, 1, 1, (Distance / 20));
+						if (Distance < 3) {
 								if (Target.x > 0) {
 										transform.position = new Vector2 (-20, Random.Range (-12f, 12f));
 								} else {
