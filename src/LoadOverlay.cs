@@ -3,7 +3,7 @@ using System.IO;
 
 public class LoadOverlay : MonoBehaviour {
 
-	private Sprite Newz;
+	private Sprite OverlaySprite;
 	public SpriteRenderer Over;
 	// Use this for initialization
 	void Start () {
@@ -28,8 +28,8 @@ public class LoadOverlay : MonoBehaviour {
 			tex.filterMode = FilterMode.Point;
 			tex.LoadImage(fileData); 
 		}
-		Newz = Sprite.Create(tex, new Rect(0, 0 , 3840, 2160), new Vector2(0.5f , 0.5f ),100.0f);
-		Over.sprite = Newz;
+		OverlaySprite = Sprite.Create(tex, new Rect(0, 0 , 3840, 2160), new Vector2(0.5f , 0.5f ),100.0f);
+		Over.sprite = OverlaySprite;
 		
 	}
 }
