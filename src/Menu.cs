@@ -1,25 +1,25 @@
 using UnityEngine;
 
 public class Menu : MonoBehaviour {
-	private float test;
+	private float LoadTime;
 	// Use this for initialization
 	void Start () {
-			test = 12341234;
+			LoadTime = 12341234;
 	}
 	
 	// Update is called once per frame
 	void Update () {
-		if (test < Time.realtimeSinceStartup) {
+		if (LoadTime < Time.realtimeSinceStartup) {
 			Application.LoadLevel(1);
 		}
 		if (Input.GetButton ("Fire1")) {
 			SFXController.Instance.PlaySound("Win");
-			test = Time.realtimeSinceStartup+ 1;
+			LoadTime = Time.realtimeSinceStartup+ 1;
 		}
 
 		if (Input.GetKey (KeyCode.Space)) {
 			SFXController.Instance.PlaySound("Win");
-			test = Time.realtimeSinceStartup+ 1;
+			LoadTime = Time.realtimeSinceStartup+ 1;
 		}
 	}
 }
