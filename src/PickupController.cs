@@ -25,8 +25,7 @@ public class PickupController : MonoBehaviour
         // Fifteen hearts are created once, here. Update aims them again when the pickups move.
         for (int i = 0; i < 15; i++)
         {
-            GameObject temp = Instantiate(Heart);
-            Hearts.Add(temp);
+            Hearts.Add(Instantiate(Heart));
         }
 
         
