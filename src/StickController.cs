@@ -9,7 +9,7 @@ public class StickController : MonoBehaviour
 {
     public Transform PlayerStick;
     Transform ThisTrans;
-    Rigidbody2D test;
+    Rigidbody2D ThisBod;
 
     public float rotateModifer;
    
@@ -24,7 +24,7 @@ public class StickController : MonoBehaviour
 
     public bool altStick;
 
-    bool hitPuas;
+    bool hitPaused;
     float HitPause;
 
     bool dir;
@@ -44,7 +44,7 @@ public class StickController : MonoBehaviour
     {
         HitPause = 0;
         ThisTrans = GetComponent<Transform>();
-        test = GetComponent<Rigidbody2D>();
+        ThisBod = GetComponent<Rigidbody2D>();
     }
 
     // Update is called once per frame
@@ -65,7 +65,7 @@ public class StickController : MonoBehaviour
 
         // The hit pause freezes time for 0.1 s. It is timed with realtimeSinceStartup because that
         // keeps advancing while timeScale is 0, and Update still runs then.
-        if(hitPuas)
+        if(hitPaused)
         {
             if(HitPause > Time.realtimeSinceStartup)
             {
@@ -73,7 +73,7 @@ public class StickController : MonoBehaviour
             }
             else
             {
-                hitPuas = false;
+                hitPaused = false;
                 Time.timeScale = 1;
             }
 
@@ -99,11 +99,11 @@ public class StickController : MonoBehaviour
             Slash.enabled = false;
         }
 
-        int FlasterModi = 0;
+        int FasterMod = 0;
         if(Faster)
         {
             Slash.sprite = Rainbow;
-            FlasterModi = 10;
+            FasterMod = 10;
         }
         // The stick sits 0.25 above its anchor. The extra stick is flipped vertically.
         if (PlayerStick != null)
@@ -125,7 +125,6 @@ public class StickController : MonoBehaviour
         
 
         float RotateValue = 0;
-        float RotateValue2 = 0;
 
         if (Player == 1)
         {
@@ -140,17 +139,15 @@ public class StickController : MonoBehaviour
                 RotateValue = 0;
             }
             
-            RotateValue2 = 0;
         }
         if (Player == 2)
         {
             
-            float tempValue = Input.GetAxisRaw("HorP2");
-            if (Mathf.Abs(tempValue) > 0.5f)
-                RotateValue = tempValue;
+            float RawAxis = Input.GetAxisRaw("HorP2");
+            if (Mathf.Abs(RawAxis) > 0.5f)
+                RotateValue = RawAxis;
             else
                 RotateValue = 0;
-            RotateValue2 = 0;
         }
         if (Player == 3)
         {
@@ -162,7 +159,6 @@ public class StickController : MonoBehaviour
             {
                 RotateValue = 0;
             }
-            RotateValue2 = 0;
         }
         if (Player == 4)
         {
@@ -174,7 +170,6 @@ public class StickController : MonoBehaviour
             {
                 RotateValue = 0;
             }
-            RotateValue2 = 0;
         }
 
 
@@ -190,7 +185,7 @@ public class StickController : MonoBehaviour
             dir = true;
             // The cap is 25, or 35 with Faster, and is checked before adding, so it can overshoot
             // by one step. At 0.155 per step, reaching 25 from 0 takes about 162 fixed steps.
-            if (rotateModifer < 25 + FlasterModi)
+            if (rotateModifer < 25 + FasterMod)
             {
                 rotateModifer += 0.155f;
                 if (Faster)
@@ -217,7 +212,7 @@ public class StickController : MonoBehaviour
                 rotateModifer = 0;
 
             dir = false;
-            if (rotateModifer < 25 + FlasterModi)
+            if (rotateModifer < 25 + FasterMod)
             {
                 rotateModifer += 0.155f;
                 if (Faster)
@@ -270,7 +265,7 @@ public class StickController : MonoBehaviour
             // Only near-full spins, above 24, trigger the hit pause.
             if (rotateModifer > 24)
             {
-                hitPuas = true;
+                hitPaused = true;
                 HitPause = Time.realtimeSinceStartup + 0.1f;
                 Time.timeScale = 0;
             }
@@ -330,19 +325,19 @@ public class StickController : MonoBehaviour
             if (coll.gameObject.name.Contains("gum"))
             {
                 IsSlow = Time.realtimeSinceStartup + 3;
-                GameObject temp = Instantiate(Blood);
-                temp.transform.position = new Vector2(transform.position.x, transform.position.y);
-                temp.transform.localScale = new Vector2(Random.Range(0.8f, 1.2f), Random.Range(0.8f, 1.2f));
+                GameObject NewBlood = Instantiate(Blood);
+                NewBlood.transform.position = new Vector2(transform.position.x, transform.position.y);
+                NewBlood.transform.localScale = new Vector2(Random.Range(0.8f, 1.2f), Random.Range(0.8f, 1.2f));
                 if (Random.Range(0, 2) == 1)
                 {
-                    temp.transform.localScale = new Vector3(1, 1, 1);
+                    NewBlood.transform.localScale = new Vector3(1, 1, 1);
                 }
                 else
                 {
-                    temp.transform.localScale = new Vector3(-1, 1, 1);
+                    NewBlood.transform.localScale = new Vector3(-1, 1, 1);
                 }
 
-                temp.GetComponent<SpriteRenderer>().color = new Color(Random.Range(0.01f, 0.99f), Random.Range(0.01f, 0.99f), Random.Range(0.01f, 0.99f));
+                NewBlood.GetComponent<SpriteRenderer>().color = new Color(Random.Range(0.01f, 0.99f), Random.Range(0.01f, 0.99f), Random.Range(0.01f, 0.99f));
             }
 
             if (coll.gameObject.name.Contains("bomb") || coll.gameObject.name.Contains("Player"))
@@ -370,10 +365,10 @@ public class StickController : MonoBehaviour
             if(rotateModifer > 6)
             {
                 SFXController.Instance.PlaySound("Heavy");
-                GameObject temp2 = Instantiate(Impact);
-                temp2.transform.position = new Vector2(transform.position.x, transform.position.y);
-                temp2.transform.rotation = transform.rotation;
-                temp2.transform.Rotate(new Vector3(temp2.transform.rotation.x, temp2.transform.rotation.y, temp2.transform.rotation.z - 120));
+                GameObject NewImpact = Instantiate(Impact);
+                NewImpact.transform.position = new Vector2(transform.position.x, transform.position.y);
+                NewImpact.transform.rotation = transform.rotation;
+                NewImpact.transform.Rotate(new Vector3(NewImpact.transform.rotation.x, NewImpact.transform.rotation.y, NewImpact.transform.rotation.z - 120));
             }
             
 
