@@ -9,7 +9,7 @@ public class PlayerController : MonoBehaviour
 
     Rigidbody2D ThisBod;
 
-    float dead;
+    float Respawn;
 
      public StickController MyStick;
 
@@ -28,7 +28,7 @@ public class PlayerController : MonoBehaviour
     bool UpMint;
 
     float Falling;
-    bool fall;
+    bool Sinking;
 
     Spine.Unity.SkeletonAnimation ThisAnim;
 
@@ -37,7 +37,7 @@ public class PlayerController : MonoBehaviour
     void Start()
     {
         
-        fall = false;
+        Sinking = false;
         // 12341234 means "not falling". Every check compares against this exact value, so all of
         // them must use the same number.
         Falling = 12341234;
@@ -45,7 +45,7 @@ public class PlayerController : MonoBehaviour
         IsSlow = 0;
         // A time far in the future, so the respawn check in Update stays idle until a death sets a
         // real deadline.
-        dead = 234232130;
+        Respawn = 234232130;
         ThisBod = GetComponent<Rigidbody2D>();
     }
 
@@ -60,8 +60,8 @@ public class PlayerController : MonoBehaviour
             {
                 Falling = 12341234;
                 transform.position = new Vector3(1000, 0, 0);
-                dead = Time.realtimeSinceStartup + 2f;
-                fall = false;
+                Respawn = Time.realtimeSinceStartup + 2f;
+                Sinking = false;
                 ThisAnim.AnimationName = "idle";
                 GetComponent<CircleCollider2D>().enabled = true;
                 transform.localScale = new Vector3(1f, 1f, 1f);
@@ -70,7 +70,7 @@ public class PlayerController : MonoBehaviour
             {
                 ThisAnim.AnimationName = "hit";
 
-                if(fall)
+                if(Sinking)
                 {
                     // Sinking into lava shrinks the player by 1% per frame, so the rate depends on
                     // frame rate. After 60 frames the scale is about 0.55.
@@ -94,11 +94,11 @@ public class PlayerController : MonoBehaviour
         }
 
 
-        float BoardFix = 0;
+        float FlowerBonus = 0;
         // The flower raises the base force from 2 to 2.5.
         if(UpFlower)
         {
-            BoardFix = 0.5f;
+            FlowerBonus = 0.5f;
         }
 
         // Movement input is ignored for the whole fall.
@@ -112,13 +112,13 @@ public class PlayerController : MonoBehaviour
                     if (IsSlow > Time.realtimeSinceStartup)
                     {
                         ThisAnim.AnimationName = "run";
-                        ThisBod.AddForce(new Vector2((2 + BoardFix) * Input.GetAxis("P1Horizontal") / (2 + (FixedRotMod / 10)), 0));
+                        ThisBod.AddForce(new Vector2((2 + FlowerBonus) * Input.GetAxis("P1Horizontal") / (2 + (FixedRotMod / 10)), 0));
                     }
                         
                     else
                     {
                         ThisAnim.AnimationName = "run";
-                        ThisBod.AddForce(new Vector2((2 + BoardFix) * Input.GetAxis("P1Horizontal") / ((FixedRotMod / 10)), 0));
+                        ThisBod.AddForce(new Vector2((2 + FlowerBonus) * Input.GetAxis("P1Horizontal") / ((FixedRotMod / 10)), 0));
                     }
                         
             }
@@ -127,13 +127,13 @@ public class PlayerController : MonoBehaviour
                     if (IsSlow > Time.realtimeSinceStartup)
                     {
                         ThisAnim.AnimationName = "run";
-                        ThisBod.AddForce(new Vector2(0, (2 + BoardFix) * Input.GetAxis("P1Vertical") / (2 + (FixedRotMod / 10))));
+                        ThisBod.AddForce(new Vector2(0, (2 + FlowerBonus) * Input.GetAxis("P1Vertical") / (2 + (FixedRotMod / 10))));
                     }
                         
                     else
                     {
                         ThisAnim.AnimationName = "run";
-                        ThisBod.AddForce(new Vector2(0, (2 + BoardFix) * Input.GetAxis("P1Vertical") / ((FixedRotMod / 10))));
+                        ThisBod.AddForce(new Vector2(0, (2 + FlowerBonus) * Input.GetAxis("P1Vertical") / ((FixedRotMod / 10))));
                     }
                         
             }
@@ -143,16 +143,16 @@ public class PlayerController : MonoBehaviour
             if (Mathf.Abs(Input.GetAxis("P2Horizontal")) > 0.5f)
             {
                 if (IsSlow > Time.realtimeSinceStartup)
-                    ThisBod.AddForce(new Vector2((2 + BoardFix) * Input.GetAxis("P2Horizontal") / (2 + (FixedRotMod / 10)), 0));
+                    ThisBod.AddForce(new Vector2((2 + FlowerBonus) * Input.GetAxis("P2Horizontal") / (2 + (FixedRotMod / 10)), 0));
                 else
-                    ThisBod.AddForce(new Vector2((2 + BoardFix) * Input.GetAxis("P2Horizontal") / ((FixedRotMod / 10)), 0));
+                    ThisBod.AddForce(new Vector2((2 + FlowerBonus) * Input.GetAxis("P2Horizontal") / ((FixedRotMod / 10)), 0));
             }
             if (Mathf.Abs(Input.GetAxis("P2Vertical")) > 0.5f)
             {
                 if (IsSlow > Time.realtimeSinceStartup)
-                    ThisBod.AddForce(new Vector2(0, (2 + BoardFix) * Input.GetAxis("P2Vertical") / (2 + (FixedRotMod / 10))));
+                    ThisBod.AddForce(new Vector2(0, (2 + FlowerBonus) * Input.GetAxis("P2Vertical") / (2 + (FixedRotMod / 10))));
                 else
-                    ThisBod.AddForce(new Vector2(0, (2 + BoardFix) * Input.GetAxis("P2Vertical") / ((FixedRotMod / 10))));
+                    ThisBod.AddForce(new Vector2(0, (2 + FlowerBonus) * Input.GetAxis("P2Vertical") / ((FixedRotMod / 10))));
             }
         }
         if (PlayerNo == 3)
@@ -161,16 +161,16 @@ public class PlayerController : MonoBehaviour
             if (Mathf.Abs(Input.GetAxis("P3Horizontal")) > 0.5f)
             {
                 if (IsSlow > Time.realtimeSinceStartup)
-                    ThisBod.AddForce(new Vector2((2 + BoardFix) * Input.GetAxis("P3Horizontal") / (2 + (FixedRotMod / 10)), 0));
+                    ThisBod.AddForce(new Vector2((2 + FlowerBonus) * Input.GetAxis("P3Horizontal") / (2 + (FixedRotMod / 10)), 0));
                 else
-                    ThisBod.AddForce(new Vector2((2 + BoardFix) * Input.GetAxis("P3Horizontal") / ((FixedRotMod / 10)), 0));
+                    ThisBod.AddForce(new Vector2((2 + FlowerBonus) * Input.GetAxis("P3Horizontal") / ((FixedRotMod / 10)), 0));
             }
             if (Mathf.Abs(Input.GetAxis("P3Vertical")) > 0.5f)
             {
                 if (IsSlow > Time.realtimeSinceStartup)
-                    ThisBod.AddForce(new Vector2(0, (2 + BoardFix) * Input.GetAxis("P3Vertical") / (2 + (FixedRotMod / 10))));
+                    ThisBod.AddForce(new Vector2(0, (2 + FlowerBonus) * Input.GetAxis("P3Vertical") / (2 + (FixedRotMod / 10))));
                 else
-                    ThisBod.AddForce(new Vector2(0, (2 + BoardFix) * Input.GetAxis("P3Vertical") / ((FixedRotMod / 10))));
+                    ThisBod.AddForce(new Vector2(0, (2 + FlowerBonus) * Input.GetAxis("P3Vertical") / ((FixedRotMod / 10))));
             }
         }
         if (PlayerNo == 4)
@@ -178,26 +178,26 @@ public class PlayerController : MonoBehaviour
             if (Mathf.Abs(Input.GetAxis("P4Horizontal")) > 0.5f)
             {
                 if (IsSlow > Time.realtimeSinceStartup)
-                    ThisBod.AddForce(new Vector2((2 + BoardFix) * Input.GetAxis("P4Horizontal") / (2 + (FixedRotMod / 10)), 0));
+                    ThisBod.AddForce(new Vector2((2 + FlowerBonus) * Input.GetAxis("P4Horizontal") / (2 + (FixedRotMod / 10)), 0));
                 else
-                    ThisBod.AddForce(new Vector2((2 + BoardFix) * Input.GetAxis("P4Horizontal") / ((FixedRotMod / 10)), 0));
+                    ThisBod.AddForce(new Vector2((2 + FlowerBonus) * Input.GetAxis("P4Horizontal") / ((FixedRotMod / 10)), 0));
             }
             if (Mathf.Abs(Input.GetAxis("P4Vertical")) > 0.5f)
             {
                 if (IsSlow > Time.realtimeSinceStartup)
-                    ThisBod.AddForce(new Vector2(0, (2 + BoardFix) * Input.GetAxis("P4Vertical") / (2 + (FixedRotMod / 10))));
+                    ThisBod.AddForce(new Vector2(0, (2 + FlowerBonus) * Input.GetAxis("P4Vertical") / (2 + (FixedRotMod / 10))));
                 else
-                    ThisBod.AddForce(new Vector2(0, (2 + BoardFix) * Input.GetAxis("P4Vertical") / ((FixedRotMod / 10))));
+                    ThisBod.AddForce(new Vector2(0, (2 + FlowerBonus) * Input.GetAxis("P4Vertical") / ((FixedRotMod / 10))));
             }
         }
 
         }
         // The respawn runs once. The deadline is pushed far ahead again right away.
-        if (dead < Time.realtimeSinceStartup)
+        if (Respawn < Time.realtimeSinceStartup)
         {
             transform.position = SpawnLocation;
             SFXController.Instance.PlaySound("Spawn");
-            dead = 23421340;
+            Respawn = 23421340;
         }
     }
 
@@ -221,7 +221,7 @@ public class PlayerController : MonoBehaviour
                 // player is snapped 0.24 units up and right of the lava's position.
                 GetComponent<CircleCollider2D>().enabled = false;
                 transform.position = new Vector2(coll.gameObject.transform.position.x + 0.24f, coll.gameObject.transform.position.y + 0.24f);
-                fall = true;
+                Sinking = true;
             }
         }
         if (coll.gameObject.tag == "Enemy")
@@ -255,9 +255,8 @@ public class PlayerController : MonoBehaviour
         {
             
             SFXController.Instance.PlaySound("Pickup");
-            int temp = coll.gameObject.GetComponent<ItemController>().ItemType;
 
-            switch(temp)
+            switch(coll.gameObject.GetComponent<ItemController>().ItemType)
             {
 
                 case 1:
