@@ -1,4 +1,4 @@
-// One test for each job in JOBS.md, then the rules the jobs rest on, played on the scenes example/ builds.
+// One test for each thing the game does, then the rules those rest on, played on the scenes example/ builds.
 using System;
 using System.Linq;
 using Spine.Unity;
